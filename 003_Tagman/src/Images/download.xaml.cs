@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace Tagman.Images
+{
+    public partial class download : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML, which holds an empty Grid.
+        /// </summary>
+        public download()
+        {
+            InitializeComponent();
+        }
+    }
+}
