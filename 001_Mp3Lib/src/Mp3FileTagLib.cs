@@ -387,7 +387,8 @@ namespace Mp3Lib
 
         /// <summary>
         /// Copies the secondary fields that Save and SaveFlac do not set themselves. newTag is
-        /// passed by ref although only its members are assigned. oldTag must not be null.
+        /// passed by ref although only its members are assigned. oldTag must not be null. TagLib's Xiph
+        /// setters of the two MusicBrainz artist ids fail on null, so null is passed as empty.
         /// </summary>
         private static void CopyNonTagmanTags(ref Tag newTag, Tag oldTag)
         {
@@ -405,9 +406,9 @@ namespace Mp3Lib
             newTag.DiscCount = oldTag.DiscCount;
             newTag.Grouping = oldTag.Grouping;
             newTag.Lyrics = oldTag.Lyrics;
-            newTag.MusicBrainzArtistId = oldTag.MusicBrainzArtistId;
+            newTag.MusicBrainzArtistId = oldTag.MusicBrainzArtistId ?? "";
             newTag.MusicBrainzDiscId = oldTag.MusicBrainzDiscId;
-            newTag.MusicBrainzReleaseArtistId = oldTag.MusicBrainzReleaseArtistId;
+            newTag.MusicBrainzReleaseArtistId = oldTag.MusicBrainzReleaseArtistId ?? "";
             newTag.MusicBrainzReleaseCountry = oldTag.MusicBrainzReleaseCountry;
             newTag.MusicBrainzReleaseId = oldTag.MusicBrainzReleaseId;
             newTag.MusicBrainzReleaseStatus = oldTag.MusicBrainzReleaseStatus;
