@@ -12,7 +12,6 @@ using System.Windows.Interop;
 using System.Windows.Threading;
 using AbApi;
 using AbCommons.Enums;
-using AbCommons.Extensions;
 using AbGui;
 using AbGui.Controls.NotifyIcon;
 using AbGui.NotifyIcon;
@@ -147,7 +146,7 @@ namespace Tagman
             G.log("Logging initialize");
 
             // The default of true makes a missing key count as a first run.
-            if (G.Sk.GetValue<bool>("SettingKeyVeryFirstTimeInstallDate", true))
+            if (G.Sk.GetValue<bool>("SettingKeyIsVeryFirstTimeInstall", true))
             {
 
                 G.Sk.SetEntry("SettingKeyVeryFirstTimeInstallDate", DateTime.Now);

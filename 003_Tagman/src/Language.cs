@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Windows.Forms.VisualStyles;
 using AbFlexTrans;
 using AbSettings;
-using AbSettings.Web;
 using AbSettingsKeeper;
 using AbSettingsKeeper.Managers;
 

@@ -10,12 +10,12 @@ using Tagman.Utils;
 using Tagman.ViewModel;
 using C = Tagman.Model.Common;
 using Page = Tagman.ViewModel.Page;
-using PritaNix.InternalMessageBox;
-using BelbeTia;
+using AbGui.InternalMessageBox;
 using DrameLin;
 using GuiUtils;
 using GuiUtils.SideMenu;
-using PritaNix.NotifyIcon;
+using AbGui.NotifyIcon;
+using AbSettings;
 
 namespace Tagman
 {
@@ -138,9 +138,9 @@ namespace Tagman
                 }
 
                 var fileList = new List<MusicFileViewModel>(mainModel.DataViewModel.Files);
-                // Only files whose status is neither Unknown nor NotFound count as progress worth
+                // Only files whose status is neither NoChanges nor NotFound count as progress worth
                 // saving. Declining clears the reader instead.
-                if (fileList.FindAll(p => p.Status != Status.Unknown && p.Status != Status.NotFound).Count > 0)
+                if (fileList.FindAll(p => p.Status != Status.NoChanges && p.Status != Status.NotFound).Count > 0)
                 {
                     var saveData = ExternalMessageBox.Show(this, C.L.SavingAppStateQuestion, ExternalMessageBoxImage.Question, MessageBoxButton.YesNo);
                     if (saveData != null && saveData.Value == true)
@@ -323,7 +323,7 @@ namespace Tagman
             {
                 try
                 {
-                    System.Diagnostics.Process.Start(C.Instance.ManualPath);
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(C.Instance.ManualPath) { UseShellExecute = true });
                 }
                 catch (Exception exception)
                 {
@@ -341,7 +341,7 @@ namespace Tagman
 
         /// <summary>
         /// Progress is stored only when the file list exists and at least one file has a status
-        /// other than Unknown or NotFound.
+        /// other than NoChanges or NotFound.
         /// </summary>
         public void SaveData()
         {
@@ -351,7 +351,7 @@ namespace Tagman
             {
                 var fileList = new List<MusicFileViewModel>(mainModel.DataViewModel.Files);
                 
-                if (fileList.FindAll(p => p.Status != Status.Unknown && p.Status != Status.NotFound).Count > 0)
+                if (fileList.FindAll(p => p.Status != Status.NoChanges && p.Status != Status.NotFound).Count > 0)
                     mainModel.DataViewModel.StoreProgressCommand.Execute(null);
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Messaging;
 using System.Windows.Input;
 
 namespace Tagman.GuiElements

@@ -124,11 +124,11 @@ namespace Tagman.GuiElements
                         {
                             if (C.L.IsGerman())
                             {
-                                Helper.CreateProcess(C.S.BuyLink_de);
+                                GuiUtils.Helper.CreateProcess(C.S.BuyLink_de);
                             }
                             else
                             {
-                                Helper.CreateProcess(C.S.BuyLink_en);
+                                GuiUtils.Helper.CreateProcess(C.S.BuyLink_en);
                             }
                         }
                     });

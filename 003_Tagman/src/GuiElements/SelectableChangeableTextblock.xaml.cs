@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 namespace Tagman.GuiElements {
-    public delegate void SelectionChangedHandler(object sender, string owner);
     /// <summary>
     /// Interaction logic for SelectableChangeableTextblock.xaml
     /// </summary>

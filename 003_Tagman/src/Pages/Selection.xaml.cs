@@ -19,7 +19,7 @@ namespace Tagman.Pages
         /// </summary>
         private void linkDetails_Click(object sender, MouseButtonEventArgs e)
         {
-            ((MainModel)DataContext).SelectedPage = Page.BlackList;
+            ((MainModel)DataContext).SelectedPage = Tagman.ViewModel.Page.BlackList;
         }
 
         private void buttonContinue_Click(object sender, System.Windows.RoutedEventArgs e)

@@ -64,5 +64,59 @@ namespace Tagman.Properties {
                 return ((string)(this["ApiEndpointFallback2"]));
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Tagman")]
+        public string AppName {
+            get {
+                return ((string)(this["AppName"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1.0.0")]
+        public string AppVersion {
+            get {
+                return ((string)(this["AppVersion"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.vendor.example/tagman/kaufen/")]
+        public string BuyLink_de {
+            get {
+                return ((string)(this["BuyLink_de"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.vendor.example/tagman/buy/")]
+        public string BuyLink_en {
+            get {
+                return ((string)(this["BuyLink_en"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Handbuch_de.html")]
+        public string ManualName_de {
+            get {
+                return ((string)(this["ManualName_de"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Manual_en.html")]
+        public string ManualName_en {
+            get {
+                return ((string)(this["ManualName_en"]));
+            }
+        }
     }
 }

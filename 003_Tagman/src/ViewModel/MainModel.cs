@@ -409,7 +409,7 @@ namespace Tagman.ViewModel
 						   {
 							   // Starting a folder path opens it in the shell. Any failure is
 							   // swallowed, so the command never reports an error.
-							   Process.Start(G.GetAppDataPath());
+							   Process.Start(new ProcessStartInfo(G.GetAppDataPath()) { UseShellExecute = true });
 						   }
 						   catch(Exception)
 						   {
@@ -427,7 +427,7 @@ namespace Tagman.ViewModel
 																   {
 																	   try
 																	   {
-																		   Process.Start(G.GetLocalAppDataPath());
+																		   Process.Start(new ProcessStartInfo(G.GetLocalAppDataPath()) { UseShellExecute = true });
 																	   }
 																	   catch (Exception)
 																	   {
