@@ -30,7 +30,7 @@ namespace Tagman.ViewModel
 		}
 
 		public ImageChangerViewModel(List<MusicFileViewModel> files, ImageSource source)
-			: this(source, files)
+			: this(source, ListedFiles)
 		{
 		}
 
