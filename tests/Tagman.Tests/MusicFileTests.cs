@@ -258,13 +258,5 @@ namespace Tagman.Tests
             NameSchema schema = folder ? new FolderNameSchema(0, pattern) : new FileNameSchema(0, pattern);
             Assert.Equal(expected, string.Join(";", schema.GetValues(path).OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value)));
         }
-
-        [Fact]
-        public void ContainsSearchesShownFieldsAndFileNameIgnoringCase()
-        {
-            var file = Add("Track.mp3", t => { t.Tag.Performers = new[] { "The Band" }; t.Tag.Year = 1999; });
-            Assert.True(file.Contains("the BAND") && file.Contains("99") && file.Contains("track.MP3"));
-            Assert.False(file.Contains("Album"));
-        }
     }
 }

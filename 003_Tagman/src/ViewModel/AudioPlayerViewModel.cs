@@ -17,7 +17,6 @@ namespace Tagman.ViewModel
 		private int _value;
 		private int _maximum;
 		private double _volume = 0.5;
-		private bool _isPlaying;
 		private string _fileName;
 		private RelayCommand _playCommand;
 		private RelayCommand _stopCommand;
@@ -56,12 +55,6 @@ namespace Tagman.ViewModel
 			}
 		}
 
-		public bool IsPlaying
-		{
-			get { return _isPlaying; }
-			private set { _isPlaying = value; OnPropertyChanged("IsPlaying"); }
-		}
-
 		public string FileName
 		{
 			get { return _fileName; }
@@ -85,7 +78,6 @@ namespace Tagman.ViewModel
 					_player.Play();
 					_timer.Start();
 					FileName = System.IO.Path.GetFileName(path);
-					IsPlaying = true;
 				}));
 			}
 		}
@@ -114,7 +106,6 @@ namespace Tagman.ViewModel
 			_player.Close();
 			_timer.Stop();
 			SetValue(0);
-			IsPlaying = false;
 		}
 
 		private void SetValue(int value)
