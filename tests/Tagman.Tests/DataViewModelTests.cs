@@ -231,19 +231,22 @@ namespace Tagman.Tests
         [Fact]
         public void RecognitionTakesTheReferenceTagsOrFindsNothing()
         {
+            Audio("catalogue/reference.flac", Reference);
             StartServer(Reference);
             var copy = Add("copy.mp3", t => t.Tag.Title = "Other");
+            var flac = Add("copy.flac", t => t.Tag.Title = "Other");
             var unknown = Add("unknown.mp3", fill: 7);
             var gone = Add("gone.mp3");
             File.Delete(gone.Path);
 
             Assert.True(Run(h => Data.RecognitionFinished += h, () => Data.RecognizeAllCommand.Execute(null)));
 
-            Assert.Equal((Status.Recognized, Status.NotFound, Status.FileNotExist), (copy.Status, unknown.Status, gone.Status));
+            Assert.Equal((Status.Recognized, Status.Recognized, Status.NotFound, Status.FileNotExist), (copy.Status, flac.Status, unknown.Status, gone.Status));
+            Assert.Equal("The Song", flac.Title);
             Assert.Equal(("The Band", "The Song", "The Album", (short?)1999, (short?)4), (copy.Artist, copy.Title, copy.Album, copy.Year, copy.TrackNo));
             var release = Assert.Single(copy.Releases);
             Assert.Equal(("The Album", "DE", (short?)1999, (short?)4), (release.Name, release.CountryShortName, release.DateYear, release.Position));
-            Assert.Equal(DataViewModel.RecognitionLimit - 1, Data.LimitNumber);
+            Assert.Equal(DataViewModel.RecognitionLimit - 2, Data.LimitNumber);
         }
 
         [Fact]

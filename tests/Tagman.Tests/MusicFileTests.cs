@@ -84,6 +84,19 @@ namespace Tagman.Tests
             Assert.Equal(Status.Verified, file.Status);
         }
 
+        [Fact]
+        public void HandingBackTheSongsOwnCoverKeepsIt()
+        {
+            // A cover that can't be decoded reads as null; the edit menu hands that back on save.
+            var file = Add("a.mp3", t => t.Tag.Pictures = new TagLib.IPicture[] { new TagLib.Picture(new TagLib.ByteVector(1, 2, 3)) });
+            file.ChangeReleaseImageCommand.Execute(null);
+            Assert.Equal(Status.EditedManually, file.Status);
+            Save(Data.SaveAllCommand);
+
+            using var t = TagLib.File.Create(file.Path);
+            Assert.Single(t.Tag.Pictures);
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]

@@ -69,6 +69,7 @@ namespace Tagman.ViewModel
 			Files = new ThreadSafeObservableCollection<MusicFileViewModel>();
 			FolderViewDrawerViewModel = new FolderViewDrawerViewModel(Files);
 			ImageChangerViewModel.ListedFiles = Files;
+			RefreshEditMenu();
 
 			_service = new JalneLinService(new List<global::CoverLoaders.CoverLoader> { new global::JalneLin.CoverLoaders.JalneLinCoverLoader() });
 			_service.SetNewTempFolder(SettingsViewModel.GetTempCoverFolderPath());

@@ -243,7 +243,7 @@ namespace Tagman.ViewModel
 		}
 
 		/// <summary>
-		/// A new cover, or none for null.
+		/// A new cover, or none for null; the cover the song already holds is left as it is.
 		/// </summary>
 		public ICommand ChangeReleaseImageCommand
 		{
@@ -251,8 +251,9 @@ namespace Tagman.ViewModel
 			{
 				return _changeReleaseImageCommand ?? (_changeReleaseImageCommand = new RelayCommand(o =>
 				{
-					if (o == null) ChangeCover(null, ImageType.Deleted, null);
-					else SetImage(o);
+					EnsureCover();
+					if (o == null && _cover != null) ChangeCover(null, ImageType.Deleted, null);
+					else if (o != null && o != _cover) SetImage(o);
 					_changed = true;
 					Status = Status.EditedManually;
 				}));
