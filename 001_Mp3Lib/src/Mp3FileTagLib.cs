@@ -478,6 +478,7 @@ namespace Mp3Lib
         public void Clear()
         {
             this._file.Tag.Clear();
+            _file.GetTag(TagTypes.Xiph)?.Clear();
             OnChanged();
         }
 

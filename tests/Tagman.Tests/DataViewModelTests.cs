@@ -326,14 +326,18 @@ namespace Tagman.Tests
         [Fact]
         public void ClearedTagsAreSaved()
         {
-            var file = Add("a.mp3", t => { t.Tag.Performers = new[] { "A" }; t.Tag.Title = "T"; t.Tag.Album = "B"; t.Tag.Genres = new[] { "Rock" }; t.Tag.Year = 2001; t.Tag.Track = 2; });
+            Action<TagLib.File> tags = t => { t.Tag.Performers = new[] { "A" }; t.Tag.Title = "T"; t.Tag.Album = "B"; t.Tag.Genres = new[] { "Rock" }; t.Tag.Year = 2001; t.Tag.Track = 2; };
+            var files = new[] { Add("a.mp3", tags), Add("b.flac", tags) };
 
             Data.CleanItemsCommand.Execute(null);
-            Assert.Equal(Status.EditedManually, file.Status);
+            Assert.All(files, f => Assert.Equal((Status.EditedManually, null), (f.Status, f.Artist)));
             Assert.True(Run(h => Data.SaveProgressFinished += h, () => Data.SaveAllCommand.Execute(null)));
 
-            Assert.Equal(Status.NoChanges, file.Status);
-            using (var saved = TagLib.File.Create(file.Path)) Assert.True(saved.Tag.IsEmpty);
+            foreach (var file in files)
+            {
+                Assert.Equal(Status.NoChanges, file.Status);
+                using (var saved = TagLib.File.Create(file.Path)) Assert.True(saved.Tag.IsEmpty);
+            }
         }
 
         [Fact]
