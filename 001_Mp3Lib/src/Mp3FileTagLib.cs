@@ -148,7 +148,7 @@ namespace Mp3Lib
                         // rethrow after saving.
                         try
                         {
-                            var bmp = new Bitmap(albumart);
+                            using var bmp = new Bitmap(albumart);
                             using (var ms = new MemoryStream())
                             {                                
                                 bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -160,7 +160,6 @@ namespace Mp3Lib
 
                                 _file.Tag.Pictures = new IPicture[] { coverPictureFrame };
                             }
-                            bmp.Dispose();
                         }
                         catch (AccessViolationException ex1)
                         {
@@ -172,7 +171,7 @@ namespace Mp3Lib
                     {
                         try
                         {
-                            var bmp = new Bitmap(albumart);
+                            using var bmp = new Bitmap(albumart);
 
                             using (var ms = new MemoryStream())
                             {                        
@@ -185,7 +184,6 @@ namespace Mp3Lib
 
                                 _file.Tag.Pictures = new IPicture[] { coverPictureFrame };
                             }
-                            bmp.Dispose();
                         }
                         catch (InvalidOperationException ex1)
                         {
@@ -301,7 +299,7 @@ namespace Mp3Lib
                     {
                         try
                         {
-                            var bmp = new Bitmap(albumart);
+                            using var bmp = new Bitmap(albumart);
                             using (var ms = new MemoryStream())
                             {                                
                                 bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -314,7 +312,6 @@ namespace Mp3Lib
 
                                 _file.Tag.Pictures = new IPicture[] { coverPictureFrame };
                             }
-                            bmp.Dispose();
                         }
                         catch (AccessViolationException ex1)
                         {
@@ -326,7 +323,7 @@ namespace Mp3Lib
                     {
                         try
                         {
-                            var bmp = new Bitmap(albumart);
+                            using var bmp = new Bitmap(albumart);
                             using (var ms = new MemoryStream())
                             {                                
                                 bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -341,7 +338,6 @@ namespace Mp3Lib
 
                                 _file.Tag.Pictures = new IPicture[] { coverPictureFrame };
                             }
-                            bmp.Dispose();
                         }
                         catch (InvalidOperationException ex1)
                         {
@@ -519,9 +515,8 @@ namespace Mp3Lib
         }
 
         /// <summary>
-        /// Builds a WPF image from the first picture. This uses the default cache option, so the
-        /// stream is disposed right after EndInit, which may leave the BitmapImage without its
-        /// source.
+        /// Builds a WPF image from the first picture. OnLoad reads all bytes during EndInit, so the
+        /// stream can be disposed right after it.
         /// </summary>
         public ImageSource Image
         {
@@ -535,6 +530,7 @@ namespace Mp3Lib
                     {
                         BitmapImage image = new BitmapImage();
                         image.BeginInit();
+                        image.CacheOption = BitmapCacheOption.OnLoad;
                         image.StreamSource = memoryStream;
                         image.EndInit();
                         imageSource = image;
@@ -622,8 +618,10 @@ namespace Mp3Lib
                 image.EndInit();
 
                 // ToBitmap is an extension defined elsewhere. The result is wrapped in a new
-                // Bitmap so the returned image does not depend on the intermediate one.
-                return new Bitmap(image.ToBitmap());
+                // Bitmap so the returned image does not depend on the intermediate one, which is
+                // then disposed.
+                using var bitmap = image.ToBitmap();
+                return new Bitmap(bitmap);
             }
 
             return null;

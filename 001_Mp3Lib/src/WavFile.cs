@@ -208,8 +208,9 @@ namespace Mp3Lib
           image.StreamSource = ms;
           image.EndInit();
           // Wrapping in new Bitmap returns a separate Bitmap copy of what ImageHelper.ToBitmap
-          // produced.
-          return new Bitmap(ImageHelper.ToBitmap(image));
+          // produced; that one is disposed.
+          using var bitmap = ImageHelper.ToBitmap(image);
+          return new Bitmap(bitmap);
         }
       }
       return null;
