@@ -603,7 +603,7 @@ namespace Tagman
         public string FolderNameSchema { get; set; }
 
         [German("Die Datei konnte nicht gespeichert werden, möchten Sie es erneut versuchen?")]
-        [DefaultValue("Die Datei konnte nicht gespeichert werden, möchten Sie es erneut versuchen?")]
+        [DefaultValue("The file could not be saved. Do you want to try again?")]
         public string FileCouldNotBeSaved { get; set; }
 
         [German("Tags aus Ordnerstruktur bevorzugen")]

@@ -37,7 +37,7 @@ namespace Tagman
 
         public MainWindow()
         {
-            G.log("MainWindow constructor called after static initialization: " + (DateTime.Now - App.startupTime).Milliseconds + "ms");
+            G.log("MainWindow constructor called after static initialization: " + (DateTime.Now - App.startupTime).TotalMilliseconds + "ms");
 
             InitializeComponent();
 
@@ -174,7 +174,7 @@ namespace Tagman
         {
 		    // AppReady may shut the application down; the log line records whether that happened.
 		    AppReady();
-	        G.log("MainWindow Loaded finished after calling Regscreen-Test after: " + (DateTime.Now - App.startupTime).Milliseconds + "ms ("+closedBecauseDoesntWantToRegister+")");
+	        G.log("MainWindow Loaded finished after calling Regscreen-Test after: " + (DateTime.Now - App.startupTime).TotalMilliseconds + "ms ("+closedBecauseDoesntWantToRegister+")");
 
             MainModel mainModel = (MainModel)DataContext;
 

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
@@ -9,6 +10,7 @@ using System.Windows.Shapes;
 using AbFlexTrans;
 using AbGui;
 using AbSettings;
+using Tagman.GuiElements;
 
 namespace Tagman
 {
@@ -41,15 +43,23 @@ namespace Tagman
             // The language path is joined without a separator, so it must already end in one. When
             // no default.lang exists yet, the editor is started with only "default" to create a
             // new default file.
-            if ( !File.Exists(G.GetLocalAppDataLangPath() + "default.lang") )
+            try
             {
-                Process.Start(AssemblyPath, "default");
+                if ( !File.Exists(G.GetLocalAppDataLangPath() + "default.lang") )
+                {
+                    Process.Start(AssemblyPath, "default");
+                }
+                else
+                {
+                    // The path and app name are quoted so spaces in them stay within one argument.
+                    Process.Start(AssemblyPath, "filepath=\"" + G.GetLocalAppDataLangPath() + "default.lang\" " +
+                                    "appName=\"" + G.S.AppName + "\" showinstructions=true");
+                }
             }
-            else
+            catch (Win32Exception)
             {
-                // The path and app name are quoted so spaces in them stay within one argument.
-                Process.Start(AssemblyPath, "filepath=\"" + G.GetLocalAppDataLangPath() + "default.lang\" " +
-                                "appName=\"" + G.S.AppName + "\" showinstructions=true");
+                // As on the Settings page: a missing editor is reported, not thrown.
+                ExternalMessageBox.Show(this, C.L.TranslatorNotFound, ExternalMessageBoxImage.Error, MessageBoxButton.OK);
             }
             Cursor = Cursors.Arrow;
         }

@@ -10,13 +10,12 @@ namespace MftIndexReader
     public static class Program
     {
         /// <summary>
-        /// D=&lt;drive&gt; F=&lt;outfile&gt; [P=&lt;path&gt;] E=&lt;ext&gt;: writes the count, then one full path a line; on error exit 1
-        /// with the message in the out file. Values may hold spaces (the caller does not quote them).
+        /// D=&lt;drive&gt; F=&lt;outfile&gt; [P=&lt;path&gt;] E=&lt;ext&gt;, one argument each: writes the count, then one full path a
+        /// line; on error exit 1 with the message in the out file.
         /// </summary>
         public static int Main(string[] args)
         {
-            var values = Regex.Matches(string.Join(" ", args), @"(?:^| )([DFPE])=(.*?)(?= [DFPE]=|$)")
-                .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+            var values = args.Where(a => Regex.IsMatch(a, "^[DFPE]=")).ToDictionary(a => a.Substring(0, 1), a => a.Substring(2));
             if (!values.TryGetValue("F", out var outFile))
             {
                 Console.Error.WriteLine("MftIndexReader D=<drive> F=<outfile> [P=<path>] E=<ext>");

@@ -133,9 +133,10 @@ namespace Tagman.Tests
         [Fact]
         public void MftReaderListsTheMp3FilesBelowAPathAndReportsItsError()
         {
-            var root = Path.Combine(_dir, "music");
-            var expected = new[] { Audio("music/a.mp3"), Audio("music/sub/b.MP3") };
-            Audio("music/c.flac");
+            // A space in the path stays within its argument.
+            var root = Path.Combine(_dir, "my music");
+            var expected = new[] { Audio("my music/a.mp3"), Audio("my music/sub/b.MP3") };
+            Audio("my music/c.flac");
 
             var files = MftIndexerHelper.GetFilesFormMft(Path.GetPathRoot(root), root);
 

@@ -243,6 +243,13 @@ namespace Tagman.Tests
             Await(h => Data.ExtractedTagsImportFinished += h, () => _main.ApplyTagExtractionCommand.Execute(null));
             Assert.Equal((Status.EditedManually, "Song One", (short?)7, (short?)1999, "Kept"), (hit.Status, hit.Title, hit.TrackNo, hit.Year, hit.Album));
             Assert.Equal((Status.NoChanges, "Own"), (miss.Status, miss.Title));
+
+            // Cancelled while it runs, the extraction ends and reports so.
+            vm = Extract(s => s.PropertyChanged += (o, e) =>
+            {
+                if (e.PropertyName == "IsTagExtractionRunning" && s.IsTagExtractionRunning) _main.CancelTagExtractionCommand.Execute(null);
+            });
+            Assert.False(vm.IsTagExtractionRunning);
         }
 
         [Theory]

@@ -57,7 +57,16 @@ namespace Tagman.Controls
 				// OnLoad decodes the whole file during EndInit, so the chosen file is not kept
 				// open afterwards.
 				bitmap.CacheOption = BitmapCacheOption.OnLoad;
-				bitmap.EndInit();
+				try
+				{
+					bitmap.EndInit();
+				}
+				catch (Exception ex)
+				{
+					// A damaged or unsupported image keeps the current picture.
+					IMessageBox.Show(string.Format(C.L.Exception, ex.Message), IMessageBoxImage.Error, MessageBoxButton.OK, null);
+					return;
+				}
 
 				ViewModel.Image = bitmap;
 
@@ -115,7 +124,7 @@ namespace Tagman.Controls
 						enc.Save(fileOutputStream);
 					}
 				}
-				catch (IOException)
+				catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
 				{
 					IMessageBox.Show(
 						C.L.FileCouldNotBeSaved,

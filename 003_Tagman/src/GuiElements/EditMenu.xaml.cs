@@ -62,7 +62,7 @@ namespace Tagman.GuiElements
                                             BitmapSource image = control.ViewModel.SelectedImage.BitmapImage;
                                             if (image != null)
                                             {
-                                                string path = System.IO.Path.Combine(ViewModel.SettingsViewModel.GetTempCoverFolderPath(), Guid.NewGuid().ToString() + "jpg");
+                                                string path = System.IO.Path.Combine(ViewModel.SettingsViewModel.GetTempCoverFolderPath(), Guid.NewGuid().ToString() + ".jpg");
                                                 using (FileStream fs = new FileStream(path, FileMode.Create))
                                                 {
                                                     JpegBitmapEncoder encoder = new JpegBitmapEncoder();
@@ -79,7 +79,7 @@ namespace Tagman.GuiElements
                                             // and the early return skips the assignment below.
                                             if ((control.ViewModel.SelectedImage.ImageType == ViewModel.ImageType.DownloadedFile) ||
                                                 (control.ViewModel.SelectedImage.ImageType == ViewModel.ImageType.Release))
-                                                if (control.ViewModel.SelectedImage.BitmapImage.UriSource == null)
+                                                if (control.ViewModel.SelectedImage.BitmapImage != null && control.ViewModel.SelectedImage.BitmapImage.UriSource == null)
                                                 {
                                                     newImage = SaveImage(control.ViewModel.SelectedImage.BitmapImage);
                                                     mainModel.DataViewModel.FolderViewDrawerViewModel.EditMenuViewModel.Cover.Picture = newImage;

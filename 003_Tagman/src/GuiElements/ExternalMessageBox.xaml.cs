@@ -26,6 +26,9 @@ namespace Tagman.GuiElements
             InitializeComponent();
             Owner = owner;
             _control = control;
+            System.Windows.Controls.Grid.SetColumnSpan(control, 2);
+            ContentGrid.Children.Add(control);
+            SetButtons(buttons);
         }
         /// <summary>
         /// An image value other than the four handled leaves image1 without a source.
@@ -119,7 +122,9 @@ namespace Tagman.GuiElements
 
         private void Button3_OnClick(object sender, RoutedEventArgs e)
         {
+            // DialogResult is already null, so setting it does not close the window.
             DialogResult = null;
+            Close();
         }
 
         private void Button4_OnClick(object sender, RoutedEventArgs e)

@@ -25,10 +25,10 @@ namespace Tagman.Logic
             // be read as this one's.
             if (File.Exists(outPath)) File.Delete(outPath);
 
-            var arguments = $@"D={drive} F={outPath} E=.mp3";
+            var arguments = new[] { $@"D={drive}", $@"F={outPath}", "E=.mp3" };
             // P= is added only when a path is given. Otherwise the whole drive is searched.
             if (!string.IsNullOrEmpty(path))
-                arguments = $@"D={drive} F={outPath} P={path} E=.mp3";
+                arguments = new[] { $@"D={drive}", $@"F={outPath}", $@"P={path}", "E=.mp3" };
 
             // With no usable entry assembly location, the bare file name is checked against the
             // current directory.
@@ -57,9 +57,13 @@ namespace Tagman.Logic
 
             if (mftIndexerProcess != null)
             {
-                // Waits up to 600000 ms (10 minutes). Reading ExitCode on a process that has not
-                // exited throws InvalidOperationException.
-                mftIndexerProcess.WaitForExit(600000);
+                // Waits up to 600000 ms (10 minutes). A process still running then is killed, so
+                // its exit code takes the error path.
+                if (!mftIndexerProcess.WaitForExit(600000))
+                {
+                    mftIndexerProcess.Kill();
+                    mftIndexerProcess.WaitForExit();
+                }
 
                 exitCode = mftIndexerProcess.ExitCode;
 

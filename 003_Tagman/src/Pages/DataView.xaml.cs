@@ -16,6 +16,8 @@ namespace Tagman.Pages
 {
     public partial class DataView
     {
+        private EventHandler _currentChanged;
+
         public DataView()
         {
             InitializeComponent();
@@ -263,11 +265,14 @@ namespace Tagman.Pages
 
             if (list != null && list.Items != null)
             {
-                list.Items.CurrentChanged += (sender, args) =>
+                // The handler of the previous run is replaced, so only one is attached.
+                list.Items.CurrentChanged -= _currentChanged;
+                _currentChanged = (sender, args) =>
                 {
                     // Force row count check
                     mainModel?.DataViewModel.CheckSelectAll();
                 };
+                list.Items.CurrentChanged += _currentChanged;
 
                 // The status and search text are read once above and captured here, so a later
                 // change to either takes effect only when Filter runs again. Replacing the

@@ -280,7 +280,7 @@ namespace Tagman.ViewModel
                 {
                     // Checked once per file, so a cancel takes effect between files and never
                     // splits one file's assignments.
-                    if (token.IsCancellationRequested) return;
+                    if (token.IsCancellationRequested) break;
                     // The five setting assignments sit between setting this flag and clearing it.
                     // Any new per-file setting belongs inside that span.
                     file.IsTagExtractionDisabled = true;
