@@ -77,15 +77,15 @@ namespace Mp3Lib
             // Every tag block is dropped first so the file ends up with exactly the FLAC metadata
             // and Xiph tags created below, whatever it carried before.
             _file.RemoveTags(TagTypes.AllTags);
-            Tag newTagV2 = _file.GetTag(TagTypes.FlacMetadata, true);
-            Tag newTagV1 = _file.GetTag(TagTypes.Xiph, true);
+            Tag newFlacTag = _file.GetTag(TagTypes.FlacMetadata, true);
+            Tag newXiphTag = _file.GetTag(TagTypes.Xiph, true);
 
             // Only the fields listed in CopyNonTagmanTags survive. Anything else in the old tags
             // is lost even when clearOtherTags is false.
             if (!clearOtherTags)
             {
-                CopyNonTagmanTags(ref newTagV2, oldFlac);
-                CopyNonTagmanTags(ref newTagV1, oldXiph);
+                CopyNonTagmanTags(ref newFlacTag, oldFlac);
+                CopyNonTagmanTags(ref newXiphTag, oldXiph);
             }
 
             // A null or empty artist or genre leaves the field as copied, or unset after the wipe;
@@ -487,7 +487,7 @@ namespace Mp3Lib
         public string Genre { get { return _file.Tag.FirstGenre; } }
 
         /// <summary>
-        /// Zero is taggib's "not set", reported as null. Values above 32767 wrap when cast to
+        /// Zero is taglib's "not set", reported as null. Values above 32767 wrap when cast to
         /// short.
         /// </summary>
         public short? TrackNum

@@ -39,7 +39,7 @@ namespace Tagman
         private void Link_Click_Language_Missing(object sender, EventArgs e)
         {
             Cursor = Cursors.Wait;
-            String AssemblyPath = System.IO.Path.Combine(G.GetAppDirectory(), "AbFlexTransEditor.exe");
+            String editorPath = System.IO.Path.Combine(G.GetAppDirectory(), "AbFlexTransEditor.exe");
             // The language path is joined without a separator, so it must already end in one. When
             // no default.lang exists yet, the editor is started with only "default" to create a
             // new default file.
@@ -47,12 +47,12 @@ namespace Tagman
             {
                 if ( !File.Exists(G.GetLocalAppDataLangPath() + "default.lang") )
                 {
-                    Process.Start(AssemblyPath, "default");
+                    Process.Start(editorPath, "default");
                 }
                 else
                 {
                     // The path and app name are quoted so spaces in them stay within one argument.
-                    Process.Start(AssemblyPath, "filepath=\"" + G.GetLocalAppDataLangPath() + "default.lang\" " +
+                    Process.Start(editorPath, "filepath=\"" + G.GetLocalAppDataLangPath() + "default.lang\" " +
                                     "appName=\"" + G.S.AppName + "\" showinstructions=true");
                 }
             }

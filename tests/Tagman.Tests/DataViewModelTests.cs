@@ -138,12 +138,12 @@ namespace Tagman.Tests
             var expected = new[] { Audio("my music/a.mp3"), Audio("my music/sub/b.MP3") };
             Audio("my music/c.flac");
 
-            var files = MftIndexerHelper.GetFilesFormMft(Path.GetPathRoot(root), root);
+            var files = MftIndexerHelper.GetFilesFromMft(Path.GetPathRoot(root), root);
 
             Assert.Equal("2", files[0]);
             Assert.Equal(expected, files.Skip(1).OrderBy(f => f, StringComparer.Ordinal));
             var missing = Path.Combine(_dir, "missing");
-            Assert.Contains(missing, Assert.ThrowsAny<Exception>(() => MftIndexerHelper.GetFilesFormMft(Path.GetPathRoot(root), missing)).Message);
+            Assert.Contains(missing, Assert.ThrowsAny<Exception>(() => MftIndexerHelper.GetFilesFromMft(Path.GetPathRoot(root), missing)).Message);
         }
 
         [Fact]

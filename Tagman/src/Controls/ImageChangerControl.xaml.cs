@@ -80,7 +80,7 @@ namespace Tagman.Controls
 			Keyboard.ClearFocus();
 		}
 
-		private void Link2_OnClickick(object sender, RoutedEventArgs e)
+		private void Link2_OnClick(object sender, RoutedEventArgs e)
 		{
 			var viewModel = ViewModel;
 			var fileDialog = new SaveFileDialog
@@ -139,7 +139,7 @@ namespace Tagman.Controls
 							{
 								// Answering Yes reopens the save dialog through the same handler,
 								// so the user can retry with another path.
-								Link2_OnClickick(sender, e);
+								Link2_OnClick(sender, e);
 							}
 						});
 				}

@@ -192,8 +192,8 @@ namespace Tagman.GuiElements
         /// </summary>
         private void PastingHandler(object sender, DataObjectPastingEventArgs e)
         {
-            var test = (string) e.DataObject.GetData(typeof (string));
-            if ((_digitOnly && !IsTextAllowed(test)))
+            var text = (string) e.DataObject.GetData(typeof (string));
+            if ((_digitOnly && !IsTextAllowed(text)))
             {
                 e.CancelCommand();
                 return;
@@ -201,7 +201,7 @@ namespace Tagman.GuiElements
 
             // The length test adds the pasted text to the whole current text, including any
             // selection. With Size 4 and "19" present, pasting "200" (5 in total) is refused.
-            if ((_size != null) && ((textBox.Text + test).Length > _size.Value))
+            if ((_size != null) && ((textBox.Text + text).Length > _size.Value))
             {
                 e.CancelCommand();
                 return;    

@@ -151,16 +151,16 @@ namespace Tagman.GuiElements {
             Text = textBox.Text;
         }
         private void PastingHandler(object sender, DataObjectPastingEventArgs e) {
-            var test = (string)e.DataObject.GetData(typeof(string));
+            var text = (string)e.DataObject.GetData(typeof(string));
             // Any disallowed character in the pasted text cancels the whole paste.
-            if ((_digitOnly && !IsTextAllowed(test))) {
+            if ((_digitOnly && !IsTextAllowed(text))) {
                 e.CancelCommand();
                 return;
             }
 
             // The length is counted over the whole current text plus the pasted text. With Size 4
             // and "19", pasting "200" is refused.
-            if ((_size != null) && ((textBox.Text + test).Length > _size.Value)) {
+            if ((_size != null) && ((textBox.Text + text).Length > _size.Value)) {
                 e.CancelCommand();
                 return;
             }

@@ -13,7 +13,7 @@ namespace Tagman.Logic
         /// Runs MftIndexReader.exe to list .mp3 files on a drive, optionally below a path, and
         /// returns the lines it writes.
         /// </summary>
-        public static List<string> GetFilesFormMft(string drive, string path)
+        public static List<string> GetFilesFromMft(string drive, string path)
         {
             var filesList = new List<string>();
 

@@ -447,10 +447,10 @@ namespace Tagman.Pages
             {
                 foreach (var item in input)
                 {
-                    var path = Path.GetExtension(item);
-                    if (string.IsNullOrEmpty(path) ||
-                        (!path.Equals(@".mp3", StringComparison.InvariantCultureIgnoreCase) &&
-                         !path.Equals(@".flac", StringComparison.InvariantCultureIgnoreCase)))
+                    var extension = Path.GetExtension(item);
+                    if (string.IsNullOrEmpty(extension) ||
+                        (!extension.Equals(@".mp3", StringComparison.InvariantCultureIgnoreCase) &&
+                         !extension.Equals(@".flac", StringComparison.InvariantCultureIgnoreCase)))
                     {
                         e.Effects = System.Windows.DragDropEffects.None;
                         e.Handled = true;

@@ -373,7 +373,7 @@ namespace Tagman.ViewModel
 		{
 			try
 			{
-				return MftIndexerHelper.GetFilesFormMft(drive, null);
+				return MftIndexerHelper.GetFilesFromMft(drive, null);
 			}
 			catch (Exception ex)
 			{

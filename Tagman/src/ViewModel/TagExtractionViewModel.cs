@@ -191,11 +191,11 @@ namespace Tagman.ViewModel
             FolderNameSchemataList.Add(new FolderNameSchema(10, @"{Y}\{A}"));
 
 
-            var selectedFileNameSchemaIndex = AbSettings.G.Sk.GetValue("SelectedFileNameSchema", 1);
-            var selectedFolderNameSchemaIndex = AbSettings.G.Sk.GetValue("SelectedFolderNameSchema", 1);
+            var selectedFileNameSchemaId = AbSettings.G.Sk.GetValue("SelectedFileNameSchema", 1);
+            var selectedFolderNameSchemaId = AbSettings.G.Sk.GetValue("SelectedFolderNameSchema", 1);
             // An unknown stored Id gives null here, and the setter then stores 1 in its place.
-            SelectedFileNameSchema = FileNameSchemataList.FirstOrDefault(c => c.Id == selectedFileNameSchemaIndex);
-            SelectedFolderNameSchema = FolderNameSchemataList.FirstOrDefault(c => c.Id == selectedFolderNameSchemaIndex);
+            SelectedFileNameSchema = FileNameSchemataList.FirstOrDefault(c => c.Id == selectedFileNameSchemaId);
+            SelectedFolderNameSchema = FolderNameSchemataList.FirstOrDefault(c => c.Id == selectedFolderNameSchemaId);
             // Each setter also writes the loaded value back and rebuilds the preview, so the
             // preview is built several times during construction.
             IsFileNameTagExtractionEnabled = AbSettings.G.Sk.GetValue("IsFileNameTagExtractionEnabled", true);
