@@ -522,8 +522,6 @@ namespace Mp3Lib
         {
             get
             {
-                ImageSource imageSource;
-
                 if (_file.Tag.Pictures != null && _file.Tag.Pictures.Length > 0)
                 {                   
                     using (var memoryStream = new MemoryStream(_file.Tag.Pictures[0].Data.Data))
@@ -533,15 +531,13 @@ namespace Mp3Lib
                         image.CacheOption = BitmapCacheOption.OnLoad;
                         image.StreamSource = memoryStream;
                         image.EndInit();
-                        imageSource = image;
+                        return image;
                     }
                 }
                 else
                 {
                     return null;
                 }
-
-                return imageSource;
             }
         }
 

@@ -118,9 +118,7 @@ namespace Tagman.Controls
 					        enc = new JpegBitmapEncoder();
 					    }
                         
-                        var crop = ViewModel.Image;
-
-						enc.Frames.Add(BitmapFrame.Create(crop));
+						enc.Frames.Add(BitmapFrame.Create(ViewModel.Image));
 						enc.Save(fileOutputStream);
 					}
 				}

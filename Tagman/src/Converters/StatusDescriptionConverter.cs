@@ -2,7 +2,6 @@ namespace Tagman.Converters
 {
     using System;
     using System.Windows.Data;
-    using System.Windows.Media.Imaging;
     using Tagman;
     using Tagman.ViewModel;
 
@@ -26,8 +25,6 @@ namespace Tagman.Converters
             }
             // Unboxing throws InvalidCastException if the value is of an unrelated type.
             Status status = (Status) value;
-            BitmapImage logo = new BitmapImage();
-            logo.BeginInit();
 
             // Any Status not matched here, including numeric values outside the enum, falls
             // through to the generic message at the end.

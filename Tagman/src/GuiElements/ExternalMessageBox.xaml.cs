@@ -138,7 +138,7 @@ namespace Tagman.GuiElements
         /// </summary>
         public static MessageBoxPanel GetMessageboxPanel()
         {
-            return _messageBoxPanel ?? (_messageBoxPanel = new MessageBoxPanel());;
+            return _messageBoxPanel ?? (_messageBoxPanel = new MessageBoxPanel());
         }
 
         /// <summary>

@@ -323,7 +323,7 @@ namespace Tagman.GuiElements
         {
             Visibility = System.Windows.Visibility.Hidden;
             loadingAnimationRead.Visibility = System.Windows.Visibility.Hidden;
-            textBlock1.Visibility = System.Windows.Visibility.Collapsed; ;
+            textBlock1.Visibility = System.Windows.Visibility.Collapsed;
             loadingAnimationRead.AnimationStop();
             MainModel mainModel = (MainModel)DataContext;
             if (mainModel != null && mainModel.DataViewModel != null)

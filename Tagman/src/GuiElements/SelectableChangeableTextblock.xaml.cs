@@ -58,8 +58,7 @@ namespace Tagman.GuiElements {
             CheckBox checkBox = ((SelectableChangeableTextblock)d).checkBox;
 
             if (e.NewValue is bool) {
-                var boolean = (bool) e.NewValue;
-                checkBox.IsChecked = boolean;
+                checkBox.IsChecked = (bool) e.NewValue;
             }
         }
         private static void CheckBoxIsVisibleCallback(DependencyObject d, DependencyPropertyChangedEventArgs e) {

@@ -172,8 +172,8 @@ namespace Tagman.JalneLinWrapper
                                         Name = trackRelease.Title,
                                         CountryName = releaseInfo.CountryName,
                                         CountryShortName = releaseInfo.CountryCode,
-                                        DateYear = (releaseInfo.Year == null ? (short?)null : (short?)releaseInfo.Year),
-                                        Position = (trackRelease.Position == null ? (short?)null : (short?)trackRelease.Position),
+                                        DateYear = (short?)releaseInfo.Year,
+                                        Position = (short?)trackRelease.Position,
                                         Mediumids = trackRelease.MediumIds,
                                     };
 
@@ -189,7 +189,7 @@ namespace Tagman.JalneLinWrapper
                                     Gid = trackRelease.Mid,
                                     Id = trackRelease.Id,
                                     Name = trackRelease.Title,
-                                    Position = (trackRelease.Position == null ? (short?)null : (short?)trackRelease.Position),
+                                    Position = (short?)trackRelease.Position,
                                     Mediumids = trackRelease.MediumIds,
                                 };
 

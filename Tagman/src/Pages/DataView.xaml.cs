@@ -238,7 +238,7 @@ namespace Tagman.Pages
             {
                 // Like recognition, only the rows currently shown by the view are passed.
                 context.DataViewModel.SaveAllCommand.Execute(
-                    new List<MusicFileViewModel>(list.Items.OfType<MusicFileViewModel>().ToList()));
+                    list.Items.OfType<MusicFileViewModel>().ToList());
             }
             else if (SelectButtonSave.SelectedIndex == 1)
             {
